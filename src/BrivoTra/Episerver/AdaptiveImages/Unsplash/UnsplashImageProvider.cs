@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -232,7 +233,7 @@ namespace BrivoTra.Episerver.AdaptiveImages.Unsplash
             // the returned client and dispose it through their using blocks.
             var client = new HttpClient
             {
-                BaseAddress = new Uri("https://api.unsplash.com"),
+                BaseAddress = new Uri(ConfigurationManager.AppSettings["Unsplash:ApiUrl"] ?? "https://api.unsplash.com"),
                 DefaultRequestHeaders = { { "Authorization", "Client-ID " + _apiKey } }
             };
             return client;

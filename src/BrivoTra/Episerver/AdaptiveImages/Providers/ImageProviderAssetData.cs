@@ -1,0 +1,9 @@
+namespace BrivoTra.Episerver.AdaptiveImages.Providers
+{
+    public class ImageProviderAssetData : IImageProviderAssetData
+    {
+        public byte[] Bytes { get; set; }
+
+        public string MimeType { get; set; }
+    }
+}
