@@ -16,10 +16,7 @@ namespace EPiServer.Framework
     {
         public ModuleDependencyAttribute(Type dependency)
         {
-            Dependency = dependency;
         }
-
-        public Type Dependency { get; }
     }
 
     public interface IInitializableModule
