@@ -182,7 +182,7 @@ namespace BrivoTra.Episerver.AdaptiveImages.Unsplash
             {
                 // Example: "cat" with the landscape option and page 2 gives
                 // "/search/photos?query=cat&orientation=landscape&per_page=10&page=2".
-                string url = $"/search/photos?query={criteria}";
+                string url = $"/search/photos?query={Uri.EscapeDataString(criteria)}";
                 if (imageOption.Id != "all")
                 {
                     url += "&orientation=" + imageOption.Id;
