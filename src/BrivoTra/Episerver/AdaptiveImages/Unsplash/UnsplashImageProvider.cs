@@ -231,12 +231,11 @@ namespace BrivoTra.Episerver.AdaptiveImages.Unsplash
 
             // Request paths begin with "/", so they resolve against the API host root. Callers own
             // the returned client and dispose it through their using blocks.
-            var client = new HttpClient
+            return new HttpClient
             {
                 BaseAddress = new Uri(ConfigurationManager.AppSettings["Unsplash:ApiUrl"] ?? "https://api.unsplash.com"),
                 DefaultRequestHeaders = { { "Authorization", "Client-ID " + _apiKey } }
             };
-            return client;
         }
 
         #endregion
